@@ -155,9 +155,9 @@ namespace test.GameScreens
         private void LoadMenu() 
         {
             menu = new MenuComponent(saveLoadFont, 0);
-            // The full size of the menu text is subtracted from the screen centre, so the block's
-            // right and bottom edges sit at the centre.
-            Vector2 p = new Vector2((int)(Game1.Width / 2 - saveLoadFont.MeasureString(String.Join("\n", menuItems)).X), (int)(Game1.Height / 2 - saveLoadFont.MeasureString(String.Join("\n", menuItems)).Y));
+            // Half the size of the menu text is subtracted from the screen centre, so the block is
+            // centred on the screen.
+            Vector2 p = new Vector2((int)(Game1.Width / 2 - saveLoadFont.MeasureString(String.Join("\n", menuItems)).X / 2), (int)(Game1.Height / 2 - saveLoadFont.MeasureString(String.Join("\n", menuItems)).Y / 2));
 
             menu.SetMenuItems(menuItems.ToList());
             menu.SetPostion(p);
