@@ -841,8 +841,8 @@ namespace test.GameScreens
             GameRef.gameInfo.watch.Stop();
             GameRef.gameInfo.watch.Reset();
             GameRef.gameInfo.watch.Start();
-            // The saved play time becomes PreviousTime and the stopwatch restarts from zero, so
-            // total time is presumably PreviousTime plus the watch.
+            // The saved play time becomes PreviousTime and the stopwatch restarts from zero; Game1
+            // keeps the total time as PreviousTime plus the watch.
             GameRef.gameInfo.PreviousTime = double.Parse(info, CultureInfo.InvariantCulture);
         }
     }
