@@ -21,7 +21,7 @@ namespace test.GameComponents
 
         public int TransitionValue { get; private set; }
         public bool IsFadeOut { get; set; }
-        public bool IsFadeIn { get; set; }
+        public bool IsFadeIn { get; private set; }
         public bool IsFadeScreen { get; set; }
         public bool IsFadeSpecial { get; set; }
         public bool SwitchOK { get; private set; }
