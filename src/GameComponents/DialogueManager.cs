@@ -45,7 +45,7 @@ namespace test.GameComponents
             boxTexture.SetData(new Color[] { new Color(0, 0, 0, 190) });
             boxRectangle = new Rectangle(MARGIN, Game1.Height - BOX_HEIGHT - MARGIN / 2, Game1.Width - 2 * MARGIN, BOX_HEIGHT);
             choiceMenu = new MenuComponent(GamePlayScreen.spriteFont, 0);
-            choiceMenu.SetPostion(new Vector2(boxRectangle.X + 2 * MARGIN, boxRectangle.Y + MARGIN / 2 + GamePlayScreen.spriteFont.LineSpacing));
+            choiceMenu.SetPosition(new Vector2(boxRectangle.X + 2 * MARGIN, boxRectangle.Y + MARGIN / 2 + GamePlayScreen.spriteFont.LineSpacing));
         }
 
         public void Update(GameTime gameTime)

@@ -30,7 +30,7 @@ namespace test.GameComponents
             menuItems = items;
         }
 
-        public void SetPostion(Vector2 position)
+        public void SetPosition(Vector2 position)
         {
             this.position = position;
         }

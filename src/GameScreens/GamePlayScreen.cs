@@ -160,7 +160,7 @@ namespace test.GameScreens
             Vector2 p = new Vector2((int)(Game1.Width / 2 - saveLoadFont.MeasureString(String.Join("\n", menuItems)).X / 2), (int)(Game1.Height / 2 - saveLoadFont.MeasureString(String.Join("\n", menuItems)).Y / 2));
 
             menu.SetMenuItems(menuItems.ToList());
-            menu.SetPostion(p);
+            menu.SetPosition(p);
 
             menu.HasFocus = false;
         }

@@ -32,7 +32,7 @@ namespace test.GameScreens
         {
             spriteFont = Content.Load<SpriteFont>("Fonts\\switchPartyFont");
             Menu = new MenuComponent(spriteFont, 0);
-            Menu.SetPostion(new Vector2(Game1.Width / 3, Game1.Height / 3));
+            Menu.SetPosition(new Vector2(Game1.Width / 3, Game1.Height / 3));
             base.LoadContent();
         }
 

@@ -30,7 +30,7 @@ namespace test.GameScreens
             menu = new MenuComponent(spriteFont, 0);
             menu.SetMenuItems(menuItems);
             Vector2 size = spriteFont.MeasureString(string.Join("\n", menuItems));
-            menu.SetPostion(new Vector2((int)(Game1.Width / 2 - size.X / 2), (int)(Game1.Height / 2 - size.Y / 2)));
+            menu.SetPosition(new Vector2((int)(Game1.Width / 2 - size.X / 2), (int)(Game1.Height / 2 - size.Y / 2)));
             base.LoadContent();
         }
 
