@@ -47,9 +47,9 @@ namespace test.GameScreens
         public static List<string> forkDialogue;
         Dictionary<string, Texture2D> portraitDict;
 
-        bool ae;
-        private static bool af;
-        bool ag;
+        bool attributeDone;
+        private static bool battleInProgress;
+        bool ranOnce;
         bool gameEnding;
         bool musicDeterminedOnce;
         
@@ -110,20 +110,20 @@ namespace test.GameScreens
 
         private bool AttributeDone 
         {
-            get { return ae; }
-            set { ae = value; }
+            get { return attributeDone; }
+            set { attributeDone = value; }
         }
 
         public static bool BattleInProgress
         {
-            get { return af; }
-            set { af = value; }
+            get { return battleInProgress; }
+            set { battleInProgress = value; }
         }
 
         public bool RanOnce
         {
-            get { return ag; }
-            set { ag = value; }
+            get { return ranOnce; }
+            set { ranOnce = value; }
         }
 
         protected override void LoadContent()
