@@ -244,14 +244,11 @@ namespace test.GameScreens
                     choice.Trim();
 
                     List<string> splitDialogue = dialogue.Split('\n').ToList();
-                    // splitChoice is built from the fork text and splitFork from the choice text.
-                    // eliminate2 therefore holds fork lines and eliminate3 holds choice lines, and
-                    // they reach the Scene constructor in that order.
-                    List<string> splitChoice = fork.Split('\n').ToList();
-                    List<string> splitFork = choice.Split('\n').ToList();
-                    List<string> eliminate = new List<string>();
-                    List<string> eliminate2 = new List<string>();
-                    List<string> eliminate3 = new List<string>();
+                    List<string> splitFork = fork.Split('\n').ToList();
+                    List<string> splitChoice = choice.Split('\n').ToList();
+                    List<string> dialogueLines = new List<string>();
+                    List<string> forkLines = new List<string>();
+                    List<string> choiceLines = new List<string>();
                    
                     // Whitespace-only entries are dropped, so each kept entry is one shown line or
                     // one option.
@@ -263,18 +260,7 @@ namespace test.GameScreens
                             continue;
                         }
                         else
-                            eliminate.Add(temp);
-                    }
-
-                    foreach (string s in splitChoice)
-                    {
-                        string temp = s;
-                        if (temp.Trim().Equals("") || temp.Equals("\n"))
-                        {
-                            continue;
-                        }
-                        else
-                            eliminate2.Add(temp);
+                            dialogueLines.Add(temp);
                     }
 
                     foreach (string s in splitFork)
@@ -285,10 +271,21 @@ namespace test.GameScreens
                             continue;
                         }
                         else
-                            eliminate3.Add(temp);
+                            forkLines.Add(temp);
                     }
 
-                    Scene scene = new Scene(sceneName, bg, portrait, eliminate, eliminate3, attribute, eliminate2, next);
+                    foreach (string s in splitChoice)
+                    {
+                        string temp = s;
+                        if (temp.Trim().Equals("") || temp.Equals("\n"))
+                        {
+                            continue;
+                        }
+                        else
+                            choiceLines.Add(temp);
+                    }
+
+                    Scene scene = new Scene(sceneName, bg, portrait, dialogueLines, choiceLines, attribute, forkLines, next);
                     // Names are unique by construction, because Add would throw on a duplicate
                     // key.
                     sceneDict.Add(sceneName, scene);
