@@ -254,35 +254,32 @@ namespace test.GameScreens
                     // one option.
                     foreach (string s in splitDialogue)
                     {
-                        string temp = s;
-                        if (temp.Trim().Equals("") || temp.Equals("\n"))
+                        if (s.Trim().Equals("") || s.Equals("\n"))
                         {
                             continue;
                         }
                         else
-                            dialogueLines.Add(temp);
+                            dialogueLines.Add(s);
                     }
 
                     foreach (string s in splitFork)
                     {
-                        string temp = s;
-                        if (temp.Trim().Equals("") || temp.Equals("\n"))
+                        if (s.Trim().Equals("") || s.Equals("\n"))
                         {
                             continue;
                         }
                         else
-                            forkLines.Add(temp);
+                            forkLines.Add(s);
                     }
 
                     foreach (string s in splitChoice)
                     {
-                        string temp = s;
-                        if (temp.Trim().Equals("") || temp.Equals("\n"))
+                        if (s.Trim().Equals("") || s.Equals("\n"))
                         {
                             continue;
                         }
                         else
-                            choiceLines.Add(temp);
+                            choiceLines.Add(s);
                     }
 
                     Scene scene = new Scene(sceneName, bg, portrait, dialogueLines, choiceLines, attribute, forkLines, next);
@@ -322,24 +319,19 @@ namespace test.GameScreens
             currentDialogue.Clear();
             choiceDialogue.Clear();
             forkDialogue.Clear();
-            string temp;
             foreach (string s in sceneDict[sceneIndex].Dialogue)
             {
-                temp = s;
-                currentDialogue.Add(temp);
+                currentDialogue.Add(s);
             }
 
             foreach (string s in sceneDict[sceneIndex].Choice)
             {
-                temp = s;
-                
-                choiceDialogue.Add(temp);
+                choiceDialogue.Add(s);
             }
 
             foreach (string s in sceneDict[sceneIndex].Fork)
             {
-                temp = s;
-                forkDialogue.Add(temp);
+                forkDialogue.Add(s);
             }
         }
 
