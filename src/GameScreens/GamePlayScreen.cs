@@ -239,10 +239,6 @@ namespace test.GameScreens
                         else
                             dialogue = dialogue + line + "\n";
                     }
-                    dialogue.Trim();
-                    fork.Trim();
-                    choice.Trim();
-
                     List<string> splitDialogue = dialogue.Split('\n').ToList();
                     List<string> splitFork = fork.Split('\n').ToList();
                     List<string> splitChoice = choice.Split('\n').ToList();
