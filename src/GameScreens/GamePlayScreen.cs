@@ -481,12 +481,12 @@ namespace test.GameScreens
                            // "Earned ..." line and is applied once that line completes.
                            if(sceneDict[sceneIndex].Attribute.Contains("Affection"))
                            {
-                               HandleAffection();
+                               HandleAttribute();
                            }
                            else
                            {
                                if (gameDialogue.ShowTextDialogue("Earned " + sceneDict[sceneIndex].Attribute + "!", true))
-                                    HandleAffection();                               
+                                    HandleAttribute();                               
                            }
                         }
                     }
@@ -574,7 +574,7 @@ namespace test.GameScreens
             return route2;
         }
 
-        private void HandleAffection()
+        private void HandleAttribute()
         {
             // The Attribute line has the form "<amount> <stat>". For example, "3 Charisma" adds 3
             // to Charisma. A negative number lowers the stat.
