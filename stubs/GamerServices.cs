@@ -20,7 +20,7 @@ namespace Microsoft.Xna.Framework.GamerServices
     {
         public static PlayerIndex GetPlayerIndex(LogicalGamerIndex index)
         {
-            return (PlayerIndex)(int)index;
+            return (PlayerIndex)index;
         }
     }
 }
